@@ -35,8 +35,8 @@ public static class Program {
             Input.mouseOver = null;
             Input.buttonDown = true;
             Engine.Frame();
-        } else if (words.Length > 1 && words[0] == "click" && GameObject.Find(argument) != null) {
-            Input.mouseOver = GameObject.Find(argument);
+        } else if (words.Length > 1 && words[0] == "click" && GameObject.Find(argument) is GameObject target) {
+            Input.mouseOver = target;
             Input.buttonDown = true;
             Engine.Frame();
         } else if (words.Length == 2 && words[0] == "frames" && int.TryParse(words[1], out int frames)) {
