@@ -14,7 +14,7 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable {
     private static readonly string[] Records = { "First", "Second", "Third" };
-    private readonly int[] records = Records.Select(key => PlayerPrefs.GetInt(key)).ToArray();
+    private readonly int[] records = GetRecords();
     private readonly int lastScore = GameObj.LastScore;
     private readonly bool isPauseGame = GameObj.IsPauseGame;
 
