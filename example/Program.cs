@@ -75,12 +75,16 @@ public static class Program {
     }
 
     /// <summary>
-    /// A score with its own ten digit prefabs, Zero to Nine.
+    /// A score tagged with its name, with its own ten digit prefabs, Zero to Nine, tagged with the
+    /// name and "Number", which the score removes before it shows a new number.
     /// </summary>
     private static Transform Digits(string name, float y) {
         var score = Make<Score>(name, 2, y);
+        score.tag = name;
         foreach (var digit in typeof(Score).GetFields().Where(f => f.FieldType == typeof(Transform))) {
-            digit.SetValue(score, Prefab<Renderer>(digit.Name).transform);
+            var prefab = Prefab<Renderer>(digit.Name);
+            prefab.tag = name + "Number";
+            digit.SetValue(score, prefab.transform);
         }
         return score.transform;
     }

@@ -20,6 +20,7 @@ public class Score : MonoBehaviour {
 			return scoreNumber;
 		}
 		set {
+			DestroyScoreView ();
 			BuildScoreView (value);
 			scoreNumber = value;
 		}

@@ -30,6 +30,8 @@ public class JobTests : GameTest {
         var menu = Do("show");
         Assert.Equal(new[] { "305", "42", "7", "0" }, Rows(menu));
         Assert.Contains("YourScoreBoard at", menu);
+        Find<Score>("FirstScore").ScoreNumber = 8;
+        Assert.Equal(new[] { "8", "42", "7", "0" }, Rows(Do("frames 1", "show")));
         GameObj.LastScore = -1;
         Open();
         menu = Do("show");
