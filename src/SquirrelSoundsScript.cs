@@ -114,6 +114,12 @@ public class SquirrelSoundsScript : MonoBehaviour {
             case 4:
                 playSound(BasicJump4);
                 break;
+            case 5:
+                playSound(BasicJump5);
+                break;
+            case 6:
+                playSound(BasicJump6);
+                break;
             case 7:
                 playSound(BasicJump7);
                 break;
