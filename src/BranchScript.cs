@@ -14,7 +14,7 @@ public class BranchScript : GameObj {
 	/// its collider stays active.
 	/// </summary>
 	public void BreakBranch() {
-		if (BrokenBranch != null) {
+		if (BrokenBranch != null && renderer.enabled) {
 			BrokenBranch.localScale = transform.localScale;
 			Instantiate(
 					BrokenBranch, 
