@@ -182,17 +182,17 @@ public class SquirrelScript : GameObj {
 	                // Each tap adds one point of energy and one point of score.
 	                progress.Progress += 1;
 	                progress.Score += 1;
-	                bool akeyD = false;
+	                bool toRight = false;
 	                lerpSpeed = 5;
                     if (Input.GetMouseButtonDown(0)) {
                         // A tap on the right half of the screen counts as a right move.
-                        akeyD = Input.mousePosition.x > Screen.width / 2;
+                        toRight = Input.mousePosition.x > Screen.width / 2;
                     }
-                    if (Input.GetKeyDown(KeyCode.D) || Input.GetKeyDown(KeyCode.RightArrow)) akeyD = true;
+                    if (Input.GetKeyDown(KeyCode.D) || Input.GetKeyDown(KeyCode.RightArrow)) toRight = true;
                     // Jumps land 3.9 units to the chosen side and one stump (6 units) higher.
                     float x = 3.9f;
                     float y = transform.position.y + 6;
-	                if (akeyD != isRight) {
+	                if (toRight != isRight) {
                         squirrelMirror();
 	                }
                     IsJump = true;

@@ -113,16 +113,15 @@ public class TreeScript : GameObj {
 	            tree = BranchFifth;
 	            break;
 	    }
-        bool akeyD;
-        akeyD = Random.Range(0, 2) == 0;
-        if ((akeyD && tree.tag == "BranchLeft" ||
-            !akeyD && tree.tag == "BranchRight")) {
+        bool toRight = Random.Range(0, 2) == 0;
+        if ((toRight && tree.tag == "BranchLeft" ||
+            !toRight && tree.tag == "BranchRight")) {
             // Flips and retags the prefab itself, so the change persists across later calls.
             tree.transform.localScale = new Vector3(tree.localScale.x * -1, tree.localScale.y, tree.localScale.z);
         }
-        tree.tag = !akeyD ? "BranchLeft" : "BranchRight";
+        tree.tag = !toRight ? "BranchLeft" : "BranchRight";
         // Branches sit 5 units to the chosen side of the prefab's x.
-        Instantiate(tree, new Vector3(tree.position.x + 5 * (!akeyD ? -1 : 1), treeTop, tree.position.z), tree.rotation);
+        Instantiate(tree, new Vector3(tree.position.x + 5 * (!toRight ? -1 : 1), treeTop, tree.position.z), tree.rotation);
     }
 
     private void Update() {
