@@ -5,8 +5,8 @@ public class TreeScript : GameObj {
     
     private const int StumpCount = 5;
     private const int conesCount = 30;
-    private const int onceOfScoresBottom = 40;
-    private const int onceOfScoresTop = 80;
+    private const int coneScoreStepBottom = 40;
+    private const int coneScoreStepTop = 80;
 
     private struct ConeInfo {
 		public bool IsRight;
@@ -42,7 +42,7 @@ public class TreeScript : GameObj {
         for (int i = 0; i < conesCount; i++) {
 			cones[i] = new ConeInfo() { 
                             IsRight = Random.Range(0, 2) == 1,
-                            ScoreValue = Random.Range(onceOfScoresBottom, onceOfScoresTop) + currentScoreValue };
+                            ScoreValue = Random.Range(coneScoreStepBottom, coneScoreStepTop) + currentScoreValue };
             currentScoreValue = cones[i].ScoreValue;
 		}
     }
