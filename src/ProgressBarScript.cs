@@ -88,12 +88,12 @@ public class ProgressBarScript : GameObj {
     /// Rectangles are rebuilt on every GUI pass, so screen size changes take effect immediately.
     /// </summary>
     private void OnGUI() {
-        intermediateMenuLocation = new Rect(Screen.width / 2 - 150, 0, 300, 300);
+        intermediateMenuLocation = new Rect(Screen.width / 2 - 150, 0, intermediateMenuLogoWidth, 300);
         resumeButtonMenuLocation = new Rect(Screen.width / 2 - 150, 0, 300, 100);
         scoreLabelMenuLocation = new Rect(Screen.width / 2, 120, 300, 100);
         mainMenuButtonMenuLocation = new Rect(Screen.width / 2 - 150, 200, 300, 100);
 
-        pauseLocation = new Rect(Screen.width - pauseLogoWidth, -5, 60, 80);
+        pauseLocation = new Rect(Screen.width - pauseLogoWidth, -5, pauseLogoWidth, 80);
         progressBarLocation = new Rect(border, Screen.height - border - progressBarHeight, Screen.width - border * 2, progressBarHeight);
         owlLogoLocation = new Rect(border, Screen.height - border - progressBarHeight, 24, 40);
         supermanLogoLocation = new Rect((Screen.width - border * 2) - 24, Screen.height - border - progressBarHeight, 24, 40);

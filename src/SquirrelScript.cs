@@ -191,7 +191,7 @@ public class SquirrelScript : GameObj {
                     if (Input.GetKeyDown(KeyCode.D) || Input.GetKeyDown(KeyCode.RightArrow)) toRight = true;
                     // Jumps land 3.9 units to the chosen side and one stump (6 units) higher.
                     float x = 3.9f;
-                    float y = transform.position.y + 6;
+                    float y = transform.position.y + StumpSize;
 	                if (toRight != isRight) {
                         squirrelMirror();
 	                }

@@ -9,7 +9,7 @@ public class StumpScript : GameObj {
 
     private void Update() {
 	    // Destroyed once 6 units below the bottom edge of the camera view.
-	    if(transform.position.y < cam.transform.position.y - cam.camera.orthographicSize - 6){
+	    if(transform.position.y < cam.transform.position.y - cam.camera.orthographicSize - StumpSize){
 	        Destroy(gameObject);
 	    }
     }

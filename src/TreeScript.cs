@@ -91,7 +91,7 @@ public class TreeScript : GameObj {
                 generateBranch((treePartType) Random.Range(0, StumpCount));
             }
         }
-	    treeTop += 6;
+	    treeTop += StumpSize;
     }
 
     private void generateBranch(treePartType type) {
