@@ -18,7 +18,7 @@ public class BranchScript : GameObj {
 			BrokenBranch.localScale = transform.localScale;
 			Instantiate(
 					BrokenBranch, 
-					new Vector3(transform.position.x, transform.position.y, transform.position.z), 
+					transform.position, 
 					transform.rotation);
 			renderer.enabled = false;
 		}

@@ -24,7 +24,6 @@ public class MainCameraScript : GameObj {
 			bumpRate = Time.deltaTime * (BranchBumpSize--) * (!isRightBumpMove ? -1 : 1) * 30;
 			isRightBumpMove = !isRightBumpMove;
 		}
-		else bumpRate = 0;
 		
         // The target x is only the shake offset, so the camera drifts back to x = 0 once the shake
         // ends.

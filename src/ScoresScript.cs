@@ -9,20 +9,16 @@ public class ScoresScript : GameObj {
 
 	void Awake ()
 	{
-		var firstScoreScript = FirstScore.GetComponent<Score>();
-		firstScoreScript.ScoreNumber = PlayerPrefs.GetInt ("First", 0);
-		var secondScoreScript = SecondScore.GetComponent<Score>();
-		secondScoreScript.ScoreNumber = PlayerPrefs.GetInt ("Second", 0);
-		var thirdScoreScript = ThirdScore.GetComponent<Score>();
-		thirdScoreScript.ScoreNumber = PlayerPrefs.GetInt ("Third", 0);
+		FirstScore.GetComponent<Score>().ScoreNumber = PlayerPrefs.GetInt ("First", 0);
+		SecondScore.GetComponent<Score>().ScoreNumber = PlayerPrefs.GetInt ("Second", 0);
+		ThirdScore.GetComponent<Score>().ScoreNumber = PlayerPrefs.GetInt ("Third", 0);
 
 		// LastScore is -1 when a round was started from the title screen and no score has been set
 		// since.
 		if (LastScore != -1)
 		{
 			YourScoreBoard.renderer.enabled = true;
-			var yourScoreScript = YourScore.GetComponent<Score>();
-			yourScoreScript.ScoreNumber = LastScore;
+			YourScore.GetComponent<Score>().ScoreNumber = LastScore;
 		}
 		else
 		{

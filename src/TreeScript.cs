@@ -117,7 +117,7 @@ public class TreeScript : GameObj {
         if ((toRight && tree.tag == "BranchLeft" ||
             !toRight && tree.tag == "BranchRight")) {
             // Flips and retags the prefab itself, so the change persists across later calls.
-            tree.transform.localScale = new Vector3(tree.localScale.x * -1, tree.localScale.y, tree.localScale.z);
+            tree.localScale = new Vector3(tree.localScale.x * -1, tree.localScale.y, tree.localScale.z);
         }
         tree.tag = !toRight ? "BranchLeft" : "BranchRight";
         // Branches sit 5 units to the chosen side of the prefab's x.
